@@ -1,4 +1,3 @@
-using ACBr.Net.DFe.Core.Service;
 using System;
 using System.IO;
 using System.Runtime.Remoting.Messaging;
