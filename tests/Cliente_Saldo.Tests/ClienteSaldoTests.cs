@@ -21,9 +21,6 @@ namespace Cliente_Saldo.Tests
 
     public ClienteSaldoTests()
     {
-      PathSettings.SetDatabaseName("localhost");
-      PathSettings.SetDatabasePassword("5432");
-      ConexaoNqgSql.CriarConexao();
       ApagarLinhas();
       Executar("INSERT INTO cidade (cidade_id, cidade) VALUES (@p0, @p1)", 9001, "Cidade Teste");
       Executar("INSERT INTO cliente (codigo, logradouro, complemento, numero, bairro, cidade_id, telefone, observacao) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)",
@@ -37,15 +34,16 @@ namespace Cliente_Saldo.Tests
 
     public void Dispose()
     {
-      PathSettings.SetDatabaseName("localhost");
-      PathSettings.SetDatabasePassword("5432");
-      ConexaoNqgSql.CriarConexao();
       ApagarLinhas();
       File.Delete(SettingsFile);
     }
 
+    // Points the shared connection back at the local database first: a test may point it elsewhere.
     private static void ApagarLinhas()
     {
+      PathSettings.SetDatabaseName("localhost");
+      PathSettings.SetDatabasePassword("5432");
+      ConexaoNqgSql.CriarConexao();
       Executar("DELETE FROM cliente WHERE codigo BETWEEN @p0 AND @p1", 9001, 9003);
       Executar("DELETE FROM cidade WHERE cidade_id = @p0", 9001);
     }
