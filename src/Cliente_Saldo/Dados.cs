@@ -97,45 +97,51 @@ namespace Cliente_Saldo
           "FROM cliente " +
           "inner join cidade on cidade.cidade_id = cliente.cidade_id ";
 
-      using (NpgsqlCommand command = new NpgsqlCommand(query, ConexaoNqgSql.Conexao))
+      try
       {
-
-        NpgsqlDataReader reader = command.ExecuteReader(System.Data.CommandBehavior.Default);
-
-        if (reader.HasRows)
+        using (NpgsqlCommand command = new NpgsqlCommand(query, ConexaoNqgSql.Conexao))
         {
 
-          while (reader.Read())
+          NpgsqlDataReader reader = command.ExecuteReader(System.Data.CommandBehavior.Default);
+
+          if (reader.HasRows)
           {
 
-            // A row that fails to map is skipped, and the remaining rows are still read.
-            try
+            while (reader.Read())
             {
-              Cliente_TO client = new Cliente_TO();
 
-              // NULL columns come back as DBNull, whose ToString gives an empty string.
-              client.codigo = reader["codigo"].ToString();
-              client.logradouro = reader["logradouro"].ToString();
-              client.complemento = reader["complemento"].ToString();
-              client.numero = reader["numero"].ToString();
-              client.bairro = reader["bairro"].ToString();
-              client.cidade = reader["cidade"].ToString();
-              client.telefone = reader["telefone"].ToString();
-              client.observacao = reader["observacao"].ToString();
+              // A row that fails to map is skipped, and the remaining rows are still read.
+              try
+              {
+                Cliente_TO client = new Cliente_TO();
 
-              clients.Add(client);
-            }
-            catch (Exception ex)
-            {
+                // NULL columns come back as DBNull, whose ToString gives an empty string.
+                client.codigo = reader["codigo"].ToString();
+                client.logradouro = reader["logradouro"].ToString();
+                client.complemento = reader["complemento"].ToString();
+                client.numero = reader["numero"].ToString();
+                client.bairro = reader["bairro"].ToString();
+                client.cidade = reader["cidade"].ToString();
+                client.telefone = reader["telefone"].ToString();
+                client.observacao = reader["observacao"].ToString();
+
+                clients.Add(client);
+              }
+              catch (Exception ex)
+              {
+              }
             }
           }
+
+          reader.Close();
         }
-
-        reader.Close();
       }
-
-      // The connection is closed after each load, so every call reopens it.
-      ConexaoNqgSql.FecharConexao();
+      finally
+      {
+        // The connection is closed after each load, even when it fails, which also closes the reader,
+        // so every call reopens it.
+        ConexaoNqgSql.FecharConexao();
+      }
 
       return clients;
 
