@@ -22,7 +22,7 @@ namespace Cliente_Saldo
   /// ConfigReader.LoadSettings and before any other member here, or connection is null and they
   /// throw NullReferenceException.
   /// </summary>
-  public static class ConexaoNqgSql
+  public static class ConexaoNpgSql
   {
     private static NpgsqlConnection connection;
     private static string connectionString = "";
@@ -91,7 +91,7 @@ namespace Cliente_Saldo
 
       List<Cliente_TO> clients = new List<Cliente_TO>();
 
-      ConexaoNqgSql.Ativa_Testar_Conexao();
+      ConexaoNpgSql.Ativa_Testar_Conexao();
       // The inner join leaves out clients whose cidade_id has no matching cidade row.
       string query = "SELECT cliente.codigo, cliente.logradouro, cliente.complemento, cliente.numero, cliente.bairro, cidade.cidade, cliente.telefone, cliente.observacao " +
           "FROM cliente " +
@@ -99,7 +99,7 @@ namespace Cliente_Saldo
 
       try
       {
-        using (NpgsqlCommand command = new NpgsqlCommand(query, ConexaoNqgSql.Conexao))
+        using (NpgsqlCommand command = new NpgsqlCommand(query, ConexaoNpgSql.Conexao))
         {
 
           NpgsqlDataReader reader = command.ExecuteReader(System.Data.CommandBehavior.Default);
@@ -140,7 +140,7 @@ namespace Cliente_Saldo
       {
         // The connection is closed after each load, even when it fails, which also closes the reader,
         // so every call reopens it.
-        ConexaoNqgSql.FecharConexao();
+        ConexaoNpgSql.FecharConexao();
       }
 
       return clients;

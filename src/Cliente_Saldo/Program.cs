@@ -14,7 +14,7 @@ namespace Cliente_Saldo
       try
       {
         new ConfigReader().LoadSettings();
-        ConexaoNqgSql.CriarConexao();
+        ConexaoNpgSql.CriarConexao();
         foreach (Cliente_TO cliente in new Dados().LoadClients())
         {
           Console.WriteLine(string.Join(" | ", cliente.codigo, cliente.logradouro, cliente.complemento, cliente.numero, cliente.bairro, cliente.cidade, cliente.telefone, cliente.observacao));

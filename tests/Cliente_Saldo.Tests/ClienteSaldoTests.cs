@@ -43,15 +43,15 @@ namespace Cliente_Saldo.Tests
     {
       PathSettings.SetDatabaseName("localhost");
       PathSettings.SetDatabasePassword("5432");
-      ConexaoNqgSql.CriarConexao();
+      ConexaoNpgSql.CriarConexao();
       Executar("DELETE FROM cliente WHERE codigo BETWEEN @p0 AND @p1", 9001, 9003);
       Executar("DELETE FROM cidade WHERE cidade_id = @p0", 9001);
     }
 
     private static void Executar(string sql, params object[] valores)
     {
-      ConexaoNqgSql.Ativa_Testar_Conexao();
-      using (NpgsqlCommand command = new NpgsqlCommand(sql, ConexaoNqgSql.Conexao))
+      ConexaoNpgSql.Ativa_Testar_Conexao();
+      using (NpgsqlCommand command = new NpgsqlCommand(sql, ConexaoNpgSql.Conexao))
       {
         for (int i = 0; i < valores.Length; i++)
         {
@@ -59,7 +59,7 @@ namespace Cliente_Saldo.Tests
         }
         command.ExecuteNonQuery();
       }
-      ConexaoNqgSql.FecharConexao();
+      ConexaoNpgSql.FecharConexao();
     }
 
     /// <summary>
@@ -147,13 +147,13 @@ namespace Cliente_Saldo.Tests
     [Fact]
     public void Conexao_OpensOnceIsCheckedAndCloses()
     {
-      ConexaoNqgSql.Ativa_Testar_Conexao();
-      ConexaoNqgSql.Ativa_Testar_Conexao();
-      Assert.True(ConexaoNqgSql.Conexao_Aberta());
+      ConexaoNpgSql.Ativa_Testar_Conexao();
+      ConexaoNpgSql.Ativa_Testar_Conexao();
+      Assert.True(ConexaoNpgSql.Conexao_Aberta());
 
-      ConexaoNqgSql.FecharConexao();
+      ConexaoNpgSql.FecharConexao();
 
-      Assert.False(ConexaoNqgSql.Conexao_Aberta());
+      Assert.False(ConexaoNpgSql.Conexao_Aberta());
     }
 
     [Fact]
@@ -166,7 +166,7 @@ namespace Cliente_Saldo.Tests
       Assert.Equal("Cidade Teste", vazio.cidade);
       Assert.Equal("", vazio.logradouro);
       Assert.Equal("", vazio.observacao);
-      Assert.False(ConexaoNqgSql.Conexao_Aberta());
+      Assert.False(ConexaoNpgSql.Conexao_Aberta());
     }
   }
 }
