@@ -20,27 +20,27 @@ namespace AppPaths
     public static readonly string  LibraryPath = System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), @"Emissor Eletrônico\ACBrRemote\ACBrRemote.ini");
     public static readonly string ConfigFilePath = System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), @"Emissor Eletrônico\ACBrRemote\ArquivosAux\libconfigeltatra.ini");
 
-    private static string databaseName;
-    private static string databasePassword;
+    private static string databaseServer;
+    private static string databasePort;
 
-    public static string GetDatabaseName()
+    public static string GetDatabaseServer()
     {
-      return databaseName;
+      return databaseServer;
     }
 
-    internal static void SetDatabaseName(string value)
+    internal static void SetDatabaseServer(string value)
     {
-      databaseName = value;
+      databaseServer = value;
     }
 
-    public static string GetDatabasePassword()
+    public static string GetDatabasePort()
     {
-      return databasePassword;
+      return databasePort;
     }
 
-    internal static void SetDatabasePassword(string value)
+    internal static void SetDatabasePort(string value)
     {
-      databasePassword = value;
+      databasePort = value;
     }
 
   }

@@ -32,7 +32,7 @@ namespace Cliente_Saldo
     public static void CriarConexao()
     {
       // Command Timeout and Timeout are in seconds, so 600 is ten minutes.
-      connectionString = $@"Server={AppPaths.PathSettings.GetDatabaseName()};Port={AppPaths.PathSettings.GetDatabasePassword()};Database=eveo; User Id=postgres; Password=<DB_PASSWORD>; Minimum Pool Size=100;  Maximum Pool Size=10000; Cancellation Timeout = -1; Command Timeout= 600; Timeout = 600";
+      connectionString = $@"Server={AppPaths.PathSettings.GetDatabaseServer()};Port={AppPaths.PathSettings.GetDatabasePort()};Database=eveo; User Id=postgres; Password=<DB_PASSWORD>; Minimum Pool Size=100;  Maximum Pool Size=10000; Cancellation Timeout = -1; Command Timeout= 600; Timeout = 600";
 
 
       connection = new NpgsqlConnection(connectionString);

@@ -43,17 +43,17 @@ namespace ConfigCrypto
                 if (entry.Contains("username"))
                 {
                   string[] userParts = entry.Split(':');
-                  PathSettings.SetDatabaseName(userParts[1].Trim().Replace('"'.ToString(), ""));
+                  PathSettings.SetDatabaseServer(userParts[1].Trim().Replace('"'.ToString(), ""));
 
                 }
                 if (entry.Contains("password"))
                 {
 
                   string[] passwordParts = entry.Split(':');
-                  PathSettings.SetDatabasePassword(passwordParts[1].Trim().Replace('"'.ToString(), ""));
+                  PathSettings.SetDatabasePort(passwordParts[1].Trim().Replace('"'.ToString(), ""));
 
                 }
-                if (!string.IsNullOrEmpty(PathSettings.GetDatabaseName()) & !string.IsNullOrEmpty(PathSettings.GetDatabasePassword()))
+                if (!string.IsNullOrEmpty(PathSettings.GetDatabaseServer()) & !string.IsNullOrEmpty(PathSettings.GetDatabasePort()))
                 {
                   break;
                 }

@@ -28,8 +28,8 @@ namespace Cliente_Saldo.Tests
       Executar("INSERT INTO cliente (codigo, cidade_id) VALUES (@p0, @p1)", 9002, 9001);
       Executar("INSERT INTO cliente (codigo, logradouro, cidade_id) VALUES (@p0, @p1, @p2)", 9003, "Sem cidade", 9999);
       // As when the program starts: LoadSettings stops at the first entry once both values are set.
-      PathSettings.SetDatabaseName(null);
-      PathSettings.SetDatabasePassword(null);
+      PathSettings.SetDatabaseServer(null);
+      PathSettings.SetDatabasePort(null);
     }
 
     public void Dispose()
@@ -41,8 +41,8 @@ namespace Cliente_Saldo.Tests
     // Points the shared connection back at the local database first: a test may point it elsewhere.
     private static void ApagarLinhas()
     {
-      PathSettings.SetDatabaseName("localhost");
-      PathSettings.SetDatabasePassword("5432");
+      PathSettings.SetDatabaseServer("localhost");
+      PathSettings.SetDatabasePort("5432");
       ConexaoNpgSql.CriarConexao();
       Executar("DELETE FROM cliente WHERE codigo BETWEEN @p0 AND @p1", 9001, 9003);
       Executar("DELETE FROM cidade WHERE cidade_id = @p0", 9001);
@@ -129,8 +129,8 @@ namespace Cliente_Saldo.Tests
 
       new ConfigReader().LoadSettings();
 
-      Assert.Equal("db.local", PathSettings.GetDatabaseName());
-      Assert.Equal("6543", PathSettings.GetDatabasePassword());
+      Assert.Equal("db.local", PathSettings.GetDatabaseServer());
+      Assert.Equal("6543", PathSettings.GetDatabasePort());
     }
 
     [Fact]
@@ -140,8 +140,8 @@ namespace Cliente_Saldo.Tests
 
       new ConfigReader().LoadSettings();
 
-      Assert.Null(PathSettings.GetDatabaseName());
-      Assert.Null(PathSettings.GetDatabasePassword());
+      Assert.Null(PathSettings.GetDatabaseServer());
+      Assert.Null(PathSettings.GetDatabasePort());
     }
 
     [Fact]
