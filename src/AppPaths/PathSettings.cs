@@ -1,9 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
-using System.Windows.Forms;
-using ConfigCrypto;
 
 
 namespace AppPaths
