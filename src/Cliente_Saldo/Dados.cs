@@ -46,8 +46,7 @@ namespace Cliente_Saldo
 
     public static bool Conexao_Aberta()
     {
-      bool ret = connection.State == System.Data.ConnectionState.Open;
-      return ret;
+      return connection.State == System.Data.ConnectionState.Open;
     }
 
     public static void Ativa_Testar_Conexao()
@@ -127,7 +126,7 @@ namespace Cliente_Saldo
 
                 clients.Add(client);
               }
-              catch (Exception ex)
+              catch (Exception)
               {
               }
             }

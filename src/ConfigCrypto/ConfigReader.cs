@@ -43,14 +43,14 @@ namespace ConfigCrypto
                 if (entry.Contains("username"))
                 {
                   string[] userParts = entry.Split(':');
-                  PathSettings.SetDatabaseServer(userParts[1].Trim().Replace('"'.ToString(), ""));
+                  PathSettings.SetDatabaseServer(userParts[1].Trim().Replace("\"", ""));
 
                 }
                 if (entry.Contains("password"))
                 {
 
                   string[] passwordParts = entry.Split(':');
-                  PathSettings.SetDatabasePort(passwordParts[1].Trim().Replace('"'.ToString(), ""));
+                  PathSettings.SetDatabasePort(passwordParts[1].Trim().Replace("\"", ""));
 
                 }
                 if (!string.IsNullOrEmpty(PathSettings.GetDatabaseServer()) & !string.IsNullOrEmpty(PathSettings.GetDatabasePort()))
@@ -93,7 +93,7 @@ namespace ConfigCrypto
 
       aes.Key = key;
 
-      if (encripta == true)
+      if (encripta)
         return aes.CreateEncryptor();
       else
         return aes.CreateDecryptor();

@@ -241,7 +241,7 @@ namespace WindowHider
     //these methods added to allow enumeration of the windows
     public System.Collections.IEnumerator GetEnumerator()
     {
-      return (System.Collections.IEnumerator)this;
+      return this;
     }
     public bool MoveNext()
     {
