@@ -119,17 +119,17 @@ namespace WindowHider
         return;
 
       // The second argument is null, so only the thread id is returned, not the process id.
-      IntPtr ThisWindowThreadId = GetWindowThreadProcessId(GetForegroundWindow(), IntPtr.Zero);
-      IntPtr LongValue = GetWindowThreadProcessId(m_hWnd, IntPtr.Zero);
+      IntPtr ForegroundThreadId = GetWindowThreadProcessId(GetForegroundWindow(), IntPtr.Zero);
+      IntPtr WindowThreadId = GetWindowThreadProcessId(m_hWnd, IntPtr.Zero);
 
       // SetForegroundWindow is usually refused for a window on another thread's input queue.
       // Attaching the foreground thread's input to the target thread lets the call take effect,
       // and detaching right after keeps the queues separate.
-      if (ThisWindowThreadId != LongValue)
+      if (ForegroundThreadId != WindowThreadId)
       {
-        AttachThreadInput(ThisWindowThreadId, LongValue, 1);
+        AttachThreadInput(ForegroundThreadId, WindowThreadId, 1);
         SetForegroundWindow(m_hWnd);
-        AttachThreadInput(ThisWindowThreadId, LongValue, 0);
+        AttachThreadInput(ForegroundThreadId, WindowThreadId, 0);
 
       }
       else
