@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
 
 namespace Cliente_Saldo
 {
@@ -36,12 +35,10 @@ namespace Cliente_Saldo
 
 		public string Codigo
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return codigo;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				codigo = value;
@@ -50,12 +47,10 @@ namespace Cliente_Saldo
 
 		public string Nome
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return nome;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				nome = value;
@@ -64,12 +59,10 @@ namespace Cliente_Saldo
 
 		public string Situacao_Credito
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return situacaoCredito;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				situacaoCredito = value;
@@ -78,12 +71,10 @@ namespace Cliente_Saldo
 
 		public decimal Limite_Credito
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return limiteCredito;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				limiteCredito = value;
@@ -92,12 +83,10 @@ namespace Cliente_Saldo
 
 		public decimal Limite_Nota_Prazo_Cliente
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return limiteNotaPrazoCliente;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				limiteNotaPrazoCliente = value;
@@ -106,12 +95,10 @@ namespace Cliente_Saldo
 
 		public decimal Total_Nota_Prazo_Aberto
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return totalNotaPrazoAberto;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				totalNotaPrazoAberto = value;
@@ -120,12 +107,10 @@ namespace Cliente_Saldo
 
 		public Cliente_TO cliente
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return clienteTO;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				clienteTO = value;
@@ -136,7 +121,6 @@ namespace Cliente_Saldo
 		/// Never leaves cliente null, so callers can write cliente members right after
 		/// construction; the setter still accepts null later.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SaldoAberto_TO()
 		{
 			cliente = new Cliente_TO();
